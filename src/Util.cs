@@ -29,7 +29,7 @@ public static class Util
         {
             // Block and character buttons are refreshed only while buyable; pickup buttons are
             // always redrawn.
-            if(button.GetStatus() == BlockButton.Status.Buyable)
+            if(button.GetStatus() == UnlockStatus.LOCKED)
             {
                 button.UpdateStatusText();
             }
@@ -45,7 +45,7 @@ public static class Util
         CharacterButton[] chars = GameObject.FindObjectsOfType<CharacterButton>();
         foreach(CharacterButton button in chars)
         {
-            if (button.GetStatus() == CharacterButton.Status.Buyable)
+            if (button.GetStatus() == UnlockStatus.LOCKED)
             {
                 button.UpdateStatusText();
             }

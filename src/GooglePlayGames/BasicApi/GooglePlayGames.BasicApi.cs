@@ -197,6 +197,15 @@ public enum VideoQualityLevel  {
     /// </summary>
     FullHD = 3
 }
+/// <summary>
+/// Result of a call: success is above zero, failures below.
+/// </summary>
+public enum ResponseStatus   {
+    Success = 1,
+    InternalError = -1,
+    NotAuthorized = -2,
+    NotSupported = -3,
+}
 }
 namespace GooglePlayGames.BasicApi.Nearby{
 /// <summary>
@@ -254,6 +263,11 @@ public enum InitializationStatus   {
     /// Something wrong happened while accessing the Nearby Connections API.
     /// </summary>
     InternalError = 2,
+}
+/// <summary>
+/// Details of a discovered endpoint.
+/// </summary>
+public struct EndpointDetails   {
 }
 }
 namespace GooglePlayGames.BasicApi.Quests{
@@ -628,6 +642,11 @@ public enum SelectUIStatus {
     /// </summary>
     BadInputError = -4,
 }
+/// <summary>
+/// A change to a saved game's metadata, committed with its data.
+/// </summary>
+public struct SavedGameMetadataUpdate   {
+}
 }
 namespace GooglePlayGames.BasicApi.Events{
 /// <summary>
@@ -744,5 +763,15 @@ public interface IVideoClient   {
     /// will effectively memory-leak the program.
     /// </remarks>
     void UnregisterCaptureOverlayStateChangedListener();
+}
+/// <summary>
+/// The capture modes and quality levels this device supports.
+/// </summary>
+public class VideoCapabilities   {
+}
+/// <summary>
+/// The state of this device's video capture.
+/// </summary>
+public class VideoCaptureState   {
 }
 }
