@@ -8,6 +8,7 @@ public static class Scenes
 		LayerMask.SetLayerName(0, "Default");
 		LayerMask.SetLayerName(8, "Ground");
 		LayerMask.SetLayerName(9, "GameSet");
+		Prefabs.Make();
 		Engine.RegisterScene("intro", Intro);
 		Engine.RegisterScene("menu", Camera);
 		Engine.RegisterScene("game", Camera);
