@@ -11,7 +11,7 @@ public static class Scenes
 		Prefabs.Make();
 		Engine.RegisterScene("intro", Intro);
 		Engine.RegisterScene("menu", Camera);
-		Engine.RegisterScene("game", Camera);
+		Engine.RegisterScene("game", GameScene.Build);
 	}
 
 	static void Intro()

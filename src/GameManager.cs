@@ -189,7 +189,7 @@ public class GameManager : MonoBehaviour
                     GUI.Box(new Rect(Screen.width / 4, Screen.height * 4 / 15, Screen.width / 2, Screen.height * 3 / 15), "You will lose your current progress and coins!", LabelStyle);
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 8 / 15, Screen.width / 2, Screen.height * 2 / 15), "Continue", ButtonStyle))
                     {
-                        LostGame = false; Pause = false; Score = 0; Application.LoadLevel("menu");
+                        LostGame = false; Pause = false; Score = 0; CollectedCoins = 0; Application.LoadLevel("menu");
                     }
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 11 / 15, Screen.width / 2, Screen.height * 2 / 15), "Abort", ButtonStyle)) Pause = false;
                     // This runs on every GUI pass while the confirm screen is open, not only when
@@ -200,7 +200,7 @@ public class GameManager : MonoBehaviour
                     GUI.Box(new Rect(Screen.width / 4, Screen.height * 4 / 15, Screen.width / 2, Screen.height * 3 / 15), "You will lose your current progress and coins!", LabelStyle);
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 8 / 15, Screen.width / 2, Screen.height * 2 / 15), "Continue", ButtonStyle))
                     {
-                        LostGame = false; Pause = false; Score = 0; Application.LoadLevel("game");
+                        LostGame = false; Pause = false; Score = 0; CollectedCoins = 0; Application.LoadLevel("game");
                     }
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 11 / 15, Screen.width / 2, Screen.height * 2 / 15), "Abort", ButtonStyle)) Pause = false;
                     if (Network.isServer || Network.isClient) Network.Disconnect();

@@ -85,6 +85,12 @@ namespace UnityEngine
 
 		internal static string Show(string text) { return (text ?? "").Replace("\n", "\\n"); }
 		internal static void Record(string kind, string text) { pass.Add(kind + " " + Show(text)); }
+		// A box without text shows its style's background texture, or else the style's name.
+		internal static string Boxed(string text, GUIStyle style)
+		{
+			if (!string.IsNullOrEmpty(text) || style == null) return text;
+			return style.normal.background != null ? style.normal.background.name : style.name;
+		}
 
 		internal static bool Pressed(string text, GUIStyle style)
 		{
@@ -124,7 +130,7 @@ namespace UnityEngine
 			Record("texture", (image == null ? "none" : image.name) + " alpha=" + color.a.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 		public static void Box(Rect position, string text) { Record("box", text); }
-		public static void Box(Rect position, string text, GUIStyle style) { Record("box", text); }
+		public static void Box(Rect position, string text, GUIStyle style) { Record("box", Boxed(text, style)); }
 		public static void Label(Rect position, string text) { Record("label", text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", text); }
 		public static bool Button(Rect position, string text) { return Pressed(text, null); }
@@ -157,7 +163,7 @@ namespace UnityEngine
 		public static void EndScrollView() { }
 		public static void Space(float pixels) { }
 
-		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("box", text); }
+		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("box", GUI.Boxed(text, style)); }
 		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("box", "texture " + (image == null ? "none" : image.name)); }
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text); }
