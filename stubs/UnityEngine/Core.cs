@@ -45,7 +45,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
 			}
 			return found.ToArray();
 		}
@@ -193,7 +193,6 @@ namespace UnityEngine
 			parentTransform = newParent;
 			if (newParent != null) newParent.children.Add(this);
 			if (worldPositionStays) position = world;
-			bool wasActive = gameObject.activeInHierarchy;
 			if (newParent != null && newParent.gameObject.isPrefab) Engine.MarkPrefab(gameObject);
 			else if (gameObject.activeInHierarchy) Engine.AwakeHierarchy(gameObject);
 		}
