@@ -115,7 +115,7 @@ public static class Host
 		if (!go.activeInHierarchy) return;
 		foreach (Component c in go.GetComponents<Component>())
 		{
-			string shown = c is Text t ? "ui-text " + go.name + ": " + t.text
+			string shown = c is Text t ? "ui-text " + go.name + ": " + t.text + (t.color == Color.white ? "" : " (" + t.color + ")")
 				: c is Button ? "ui-button " + go.name
 				: c is Dropdown d ? "ui-dropdown " + go.name + ": " + d.value + " [" + string.Join(" | ", d.options.Select(o => o.text)) + "]"
 				: c is Slider s ? "ui-slider " + go.name + ": " + s.value.ToString(CultureInfo.InvariantCulture)

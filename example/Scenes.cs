@@ -10,7 +10,7 @@ public static class Scenes
 		LayerMask.SetLayerName(9, "GameSet");
 		Prefabs.Make();
 		Engine.RegisterScene("intro", Intro);
-		Engine.RegisterScene("menu", Camera);
+		Engine.RegisterScene("menu", () => { Camera(); MenuScene.Build(); });
 		Engine.RegisterScene("game", Camera);
 	}
 

@@ -152,8 +152,13 @@ namespace UnityEngine
 		public static void EndHorizontal() { }
 		public static void BeginVertical(params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysHorizontal, bool alwaysVertical, params GUILayoutOption[] options) { return scrollPosition; }
+		/// <summary>A scrolled view records its position ("scroll X,Y"); content size is not known, so it is not clamped.</summary>
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
+		{
+			if (scrollPosition != Vector2.zero) GUI.Record("scroll", scrollPosition.x.ToString(CultureInfo.InvariantCulture) + "," + scrollPosition.y.ToString(CultureInfo.InvariantCulture));
+			return scrollPosition;
+		}
+		public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysHorizontal, bool alwaysVertical, params GUILayoutOption[] options) { return BeginScrollView(scrollPosition); }
 		public static void EndScrollView() { }
 		public static void Space(float pixels) { }
 
