@@ -40,7 +40,7 @@ namespace UnityEngine
 
 		static IEnumerable<BoxCollider2D> Boxes(int layerMask)
 		{
-			return Object.FindObjectsOfType<BoxCollider2D>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0);
+			return Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled && (layerMask & (1 << b.gameObject.layer)) != 0);
 		}
 
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
@@ -92,7 +92,7 @@ namespace UnityEngine
 		/// <summary>One fixed step for every awake body: gravity, then x, then y.</summary>
 		internal static void Simulate(float step)
 		{
-			BoxCollider2D[] all = Object.FindObjectsOfType<BoxCollider2D>();
+			BoxCollider2D[] all = Boxes(~0).ToArray();
 			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (body.IsSleeping()) continue;
