@@ -15,6 +15,7 @@ public static class Prefabs
 			go.AddComponent<PlayerGhost>();
 			return go;
 		});
+		Network.Prefabs["PlayerGhost"] = Ghost;
 		Pickup = Engine.BuildPrefab(() =>
 		{
 			var go = new GameObject("Pickup", typeof(SpriteRenderer));

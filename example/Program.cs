@@ -45,6 +45,7 @@ public static class Host
 				default: throw new ArgumentException("unknown option " + args[i]);
 			}
 		}
+		MasterServer.hostsFile = HostsFile;
 		PlayerPrefs.Open(prefs);
 		Scenes.Register();
 		Engine.LoadNow("intro");
@@ -57,6 +58,7 @@ public static class Host
 			Command(line, output);
 		}
 		if (!Engine.QuitRequested) PlayerPrefs.Save();
+		Network.Disconnect();
 		output.Flush();
 	}
 

@@ -66,6 +66,7 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> SceneObjects() { return objects.ToArray().Where(g => !g.destroyed && !g.isPrefab); }
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
+		internal static bool LevelPending { get { return pendingLevel != null; } }
 
 		public static void LoadNow(string name)
 		{
