@@ -83,6 +83,7 @@ namespace UnityEngine
 		static Peer server;
 		static int maxClients, nextPlayer, allocated;
 		static long lastFrame;
+		static bool loaded;
 		internal static int self, port;
 
 		public static bool isServer { get { return listener != null; } }
@@ -107,6 +108,7 @@ namespace UnityEngine
 				listener = null;
 				return NetworkConnectionError.CreateSocketOrThreadFailure;
 			}
+			Open();
 			maxClients = connections;
 			port = listenPort;
 			nextPlayer = 1;
@@ -118,6 +120,7 @@ namespace UnityEngine
 		public static NetworkConnectionError Connect(string ip, int remotePort)
 		{
 			if (listener != null || server != null) return NetworkConnectionError.ConnectionFailed;
+			Open();
 			server = new Peer { tcp = new TcpClient() };
 			try
 			{
@@ -129,6 +132,15 @@ namespace UnityEngine
 			catch (SocketException) { inbox.Enqueue((server, null)); }
 			return NetworkConnectionError.NoError;
 		}
+
+		// Messages that came while a level loaded wait a frame more, until the new scene's scripts have started.
+		static void Open()
+		{
+			Engine.SceneLoaded -= Loaded;
+			Engine.SceneLoaded += Loaded;
+		}
+
+		static void Loaded() { loaded = true; }
 
 		public static NetworkConnectionError Connect(HostData host) { return Connect(host.ip[0], host.port); }
 
@@ -211,7 +223,8 @@ namespace UnityEngine
 			if (wait > 0) Thread.Sleep((int)wait);
 			lastFrame = clock.ElapsedMilliseconds;
 			while (listener != null && listener.Pending()) Accept(listener.AcceptTcpClient());
-			while (!Engine.LevelPending && inbox.TryDequeue(out var message)) Receive(message.Item1, message.Item2);
+			while (!loaded && !Engine.LevelPending && inbox.TryDequeue(out var message)) Receive(message.Item1, message.Item2);
+			loaded = false;
 			if (Engine.FrameCount % 5 == 0 && (isServer || isClient))
 				foreach (NetworkView view in Views())
 				{
