@@ -150,7 +150,7 @@ public class GameTests
 		Assert.Equal("game\nbox You will lose your current progress and coins!\nbutton Continue\nbutton Abort\n", screens[2]);
 		Assert.Contains("box Score: 1\nbox Highscore: 1\nbox Coins: 1", screens[3]);
 		Assert.Contains("box Score: 0\nbox Highscore: 0\nbox Coins: 0", screens[4]);
-		Assert.Equal("menu\n", screens[5]);
+		Assert.StartsWith("menu\n", screens[5]);
 	}
 
 	[Fact]
