@@ -57,7 +57,8 @@ public static class Host
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Command(line, output);
 		}
-		if (!Engine.QuitRequested) PlayerPrefs.Save();
+		// The end of the input closes the program, as a quit does.
+		if (!Engine.QuitRequested) Engine.Quit();
 		Network.Disconnect();
 		output.Flush();
 	}
