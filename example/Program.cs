@@ -46,6 +46,7 @@ public static class Host
 			}
 		}
 		PlayerPrefs.Open(prefs);
+		Social.storeFile = SocialFile;
 		Scenes.Register();
 		Engine.LoadNow("intro");
 

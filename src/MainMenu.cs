@@ -1058,13 +1058,14 @@ public class MainMenu : MonoBehaviour {
 			scrollpos = GUILayout.BeginScrollView(scrollpos);
 			
 			// sync_amount is -1 while idle; 0..5 shows progress out of 6 and 6 or more reads as
-			// finished. Nothing shown here advances it past 0.
+			// finished. Each leaderboard's answer advances it.
 			if (sync_amount >= 0) {
 				
 				GUILayout.Box("Downloading GooglePlay Highscores: " + ((sync_amount < 6) ? sync_amount + " / 6" : "Finished!"), ButtonStyle, GUILayout.Height((Screen.height / 10)));
 				
 			} else if (GUILayout.Button("Download GooglePlay Highscores", ButtonStyle, GUILayout.Height((Screen.height / 10)))) {
 				sync_amount = 0;
+				Util.DownloadHighscores(() => { sync_amount++; });
 			}
 			
 			GUILayout.EndScrollView();

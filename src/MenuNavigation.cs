@@ -510,10 +510,14 @@ public class MenuNavigation : MonoBehaviour {
 	}
 	
 	public void SyncScores(Text buttonDisplay) {
-		// This only resets the counter and the label. The 6 matches the six Arcade and Classic
-		// difficulty modes.
+		// The 6 matches the six Arcade and Classic difficulty modes; each answer advances the label.
 		sync_amount = 0;
-		GameObject.Find ("DownloadScores").GetComponentInChildren<Text> ().text = "Download GooglePlay Highscores: " + sync_amount + " / 6";
+		Text label = GameObject.Find ("DownloadScores").GetComponentInChildren<Text> ();
+		label.text = "Download GooglePlay Highscores: " + sync_amount + " / 6";
+		Util.DownloadHighscores (() => {
+			sync_amount++;
+			label.text = "Download GooglePlay Highscores: " + ((sync_amount < 6) ? sync_amount + " / 6" : "Finished!");
+		});
 	}
 	
 	public void OpenLeaderboard() {

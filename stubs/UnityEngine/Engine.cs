@@ -34,6 +34,7 @@ namespace UnityEngine
 			SceneLoaded = null;
 			Input.Reset();
 			GUI.Reset();
+			Social.Reset();
 			Application.platform = RuntimePlatform.WindowsPlayer;
 			QualitySettings.SetQualityLevel(QualitySettings.names.Length - 1);
 		}
@@ -123,6 +124,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Network.Pump();
+			Social.Pump();
 			RunStarts();
 			Each("FixedUpdate");
 			Physics2D.Simulate(Time.fixedDeltaTime);
@@ -130,6 +132,7 @@ namespace UnityEngine
 			Each("Update");
 			GUI.BeginPass();
 			Each("OnGUI");
+			Social.OnGUI();
 			GUI.EndPass();
 			FlushDestroys();
 			if (pendingLevel != null) LoadNow(pendingLevel);
