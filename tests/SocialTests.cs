@@ -34,6 +34,40 @@ public class SocialTests
 			Android("MainMenu", HostRun.NewPrefs(), social, "click LeaderboardButton\nscreen\n"));
 	}
 
+	// Buys a character, a block style and an upgrade, then a Classic Hard run that takes a coin and dies (seed 5).
+	const string ShopAndRun = "click Shop\nclick Ninja\nclick Wood\nclick Jump Boost\nclick Back\nclick Play\nchoose ClassicBox 2\nkey A 0.8\nwait 12\nclick BACK TO MAIN MENU\nwait 0.1\n";
+
+	static string Run(string platform, string social, string commands)
+	{
+		GameManager.LostGame = GameManager.Pause = false;
+		GameManager.Score = GameManager.CollectedCoins = 0;
+		return HostRun.Run("key Space 0.1\n" + ShopAndRun + commands, "--prefs", Lines("int Current_Coins 180\n"), "--social", social, "--platform", platform, "--seed", "5");
+	}
+
+	[Fact]
+	public void F2_ShopBuysACoinFiftyCoinsAndTheRunsScoreAreReported()
+	{
+		string output = Run("Android", HostRun.NewPrefs(), "click Achievements\nscreen\nclick Dismiss\nclick Leaderboard\nscreen\n");
+		Assert.Contains("window Achievements\nlabel ACHIEVEMENT_ID_CHARACTER_UNLOCK: 100\nlabel ACHIEVEMENT_ID_BLOCK_UNLOCK: 100\nlabel YOUR_BUY_ACHIEVEMENT_ID: 100\n" +
+			"label ACHIEVEMENT_ID_FIRST_COIN: 100\nlabel ACHIEVEMENT_ID_50_COINS: 100\nbutton Dismiss\n", output);
+		Assert.StartsWith("scene menu\nwindow Leaderboards\nlabel LEADERBOARD_ID_CLASSIC_HARD: 1\nbutton Dismiss", Last(output));
+	}
+
+	[Fact]
+	public void IPhoneReportsWithoutSignInButNotCoinsAndADesktopReportsNothing()
+	{
+		string social = HostRun.NewPrefs();
+		string output = Run("IPhonePlayer", social, "screen\n");
+		Assert.DoesNotContain("Leaderboard", output);
+		string kept = File.ReadAllText(social);
+		Assert.Contains("LEADERBOARD_ID_CLASSIC_HARD\t1", kept);
+		Assert.Contains("ACHIEVEMENT_ID_CHARACTER_UNLOCK", kept);
+		Assert.DoesNotContain("COIN", kept);
+		File.Delete(social);
+		Run("WindowsPlayer", social, "");
+		Assert.False(File.Exists(social));
+	}
+
 	[Fact]
 	public void F3_DownloadKeepsTheLeaderboardScoresThatBeatTheStoredHighscores()
 	{
