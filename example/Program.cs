@@ -47,6 +47,7 @@ public static class Host
 		}
 		MasterServer.hostsFile = HostsFile;
 		PlayerPrefs.Open(prefs);
+		Social.storeFile = SocialFile;
 		Scenes.Register();
 		Engine.LoadNow("intro");
 

@@ -34,6 +34,7 @@ namespace UnityEngine
 			SceneLoaded = null;
 			Input.Reset();
 			GUI.Reset();
+			Social.Reset();
 			Application.platform = RuntimePlatform.WindowsPlayer;
 			QualitySettings.SetQualityLevel(QualitySettings.names.Length - 1);
 		}
@@ -124,6 +125,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Network.Pump();
+			Social.Pump();
 			RunStarts();
 			Each("FixedUpdate");
 			Physics2D.Simulate(Time.fixedDeltaTime);
@@ -131,6 +133,7 @@ namespace UnityEngine
 			Each("Update");
 			GUI.BeginPass();
 			Each("OnGUI");
+			Social.OnGUI();
 			GUI.EndPass();
 			FlushDestroys();
 			if (pendingLevel != null) LoadNow(pendingLevel);
