@@ -8,12 +8,9 @@ public class GameTests
 {
 	const string Easy = "choose ClassicBox 0", Middle = "choose ArcadeBox 1", Hard = "choose ClassicBox 2", ArcadeEasy = "choose ArcadeBox 0";
 
-	// A player's run: a key skips the intro, Play opens the modes and the start line picks one. The
-	// game's statics start as in a new process.
+	// A player's run: a key skips the intro, Play opens the modes and the start line picks one.
 	static string Play(string start, int seed, string commands, string prefs = null, string platform = "WindowsPlayer")
 	{
-		GameManager.LostGame = GameManager.Pause = Settings.ShowFPS = false;
-		GameManager.Score = GameManager.CollectedCoins = 0;
 		return HostRun.Run("key Space 0.1\nclick Play\n" + start + "\n" + commands, "--prefs", prefs ?? HostRun.NewPrefs(), "--seed", seed.ToString(), "--platform", platform);
 	}
 

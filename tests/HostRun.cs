@@ -7,8 +7,19 @@ public static class HostRun
 	/// <summary>A fresh PlayerPrefs file for a test's runs.</summary>
 	public static string NewPrefs() { return Path.GetTempFileName(); }
 
+	/// <summary>The scripts' statics as a new process has them (one test process runs many hosts).</summary>
+	public static void Fresh()
+	{
+		GameManager.Score = GameManager.Highscore = GameManager.CollectedCoins = GameManager.highesty = 0;
+		GameManager.LostGame = GameManager.Pause = Settings.ShowFPS = false;
+		WallSpawn.returntomenu = false;
+		WallSpawn.timeuntilmenu = 10;
+		WallSpawn.playerghosts.Clear();
+	}
+
 	public static string Run(string commands, params string[] options)
 	{
+		Fresh();
 		var output = new StringWriter();
 		Host.Run(options, new StringReader(commands), output);
 		return output.ToString();

@@ -4,9 +4,6 @@ using Xunit;
 // The immediate-mode menu (--menu MainMenu) and the Functions buttons in its scene.
 public class MainMenuTests
 {
-	// A new launch starts with Show FPS off; Settings.Load only ever turns it on.
-	public MainMenuTests() { Settings.ShowFPS = false; }
-
 	static string Menu(string prefs, string commands, string platform = "WindowsPlayer")
 	{
 		return HostRun.Run("key Space 0.1\n" + commands, "--menu", "MainMenu", "--prefs", prefs, "--platform", platform);

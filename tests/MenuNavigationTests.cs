@@ -4,9 +4,6 @@ using Xunit;
 // The uGUI menu (the default --menu), driven as a player drives it.
 public class MenuNavigationTests
 {
-	// A new launch starts with Show FPS off; Settings.Load only ever turns it on.
-	public MenuNavigationTests() { Settings.ShowFPS = false; }
-
 	/// <summary>Runs the host into the menu on these prefs and returns its whole output.</summary>
 	static string Menu(string prefs, string commands, params string[] options)
 	{

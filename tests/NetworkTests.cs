@@ -25,6 +25,7 @@ public class NetworkTests
 	[Fact]
 	public void TwoProcessesMeetThroughTheListAndPlayTheServersGameUntilBothLost()
 	{
+		HostRun.Fresh();
 		string hosts = Path.GetTempFileName();
 		var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
 		foreach (string arg in new[] { Path.Combine(System.AppContext.BaseDirectory, "Example.dll"), "--menu", "MainMenu", "--prefs", HostRun.NewPrefs(), "--hosts", hosts, "--seed", "1" })

@@ -4,8 +4,6 @@ using Xunit;
 // Play services on Android: sign-in, the lists, the reports and the highscore download.
 public class SocialTests
 {
-	public SocialTests() { Settings.ShowFPS = false; }
-
 	/// <summary>A temp file holding these lines, spaces read as tabs (prefs and the Play services store).</summary>
 	static string Lines(string lines)
 	{
@@ -39,8 +37,6 @@ public class SocialTests
 
 	static string Run(string platform, string social, string commands)
 	{
-		GameManager.LostGame = GameManager.Pause = false;
-		GameManager.Score = GameManager.CollectedCoins = 0;
 		return HostRun.Run("key Space 0.1\n" + ShopAndRun + commands, "--prefs", Lines("int Current_Coins 180\n"), "--social", social, "--platform", platform, "--seed", "5");
 	}
 
