@@ -28,7 +28,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -61,7 +60,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
@@ -142,11 +140,9 @@ namespace UnityEngine
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 	}
 
 	public class Behaviour : Component
@@ -160,8 +156,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started;
 
 		public static void print(object message) { Debug.Log(message); }
-		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, Array.Empty<object>()); }
-		public void SendMessage(string methodName) { Engine.Invoke(this, methodName, Array.Empty<object>()); }
 	}
 
 	// Plain hierarchy: no rotation or scale in the world position, only the parents' offsets.
@@ -182,8 +176,6 @@ namespace UnityEngine
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -198,11 +190,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class RectTransform : Transform
-	{
-		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition;
-	}
+	public class RectTransform : Transform { }
+
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }

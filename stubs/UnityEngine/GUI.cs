@@ -129,14 +129,12 @@ namespace UnityEngine
 		{
 			Record("texture", (image == null ? "none" : image.name) + " alpha=" + color.a.ToString("0.00", CultureInfo.InvariantCulture));
 		}
-		public static void Box(Rect position, string text) { Record("box", text); }
 		public static void Box(Rect position, string text, GUIStyle style) { Record("box", Boxed(text, style)); }
 		public static void Label(Rect position, string text) { Record("label", text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", text); }
 		public static bool Button(Rect position, string text) { return Pressed(text, null); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(text, style); }
 		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return Pressed(text, style); }
-		public static string TextField(Rect position, string text) { return Field(text, -1); }
 
 		public delegate void WindowFunction(int id);
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)

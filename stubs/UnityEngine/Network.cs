@@ -36,7 +36,6 @@ namespace UnityEngine
 		readonly BinaryReader reader;
 		internal BitStream(BinaryWriter writer, BinaryReader reader) { this.writer = writer; this.reader = reader; }
 		public bool isWriting { get { return writer != null; } }
-		public bool isReading { get { return reader != null; } }
 		public void Serialize(ref Vector3 value)
 		{
 			float x = value.x, y = value.y, z = value.z;

@@ -91,7 +91,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : Behaviour
 	{
-		public bool interactable = true;
 	}
 
 	public class Button : Selectable
@@ -105,7 +104,6 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			public string text;
-			public Sprite image;
 			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
 		}
@@ -119,7 +117,6 @@ namespace UnityEngine.UI
 		/// <summary>A pick (by the host) calls onValueChanged, also for the option already shown.</summary>
 		public int value { get { return current; } set { current = value; onValueChanged.Invoke(value); } }
 		public void ClearOptions() { options.Clear(); }
-		public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
 	}
 
 	public class Slider : Selectable
