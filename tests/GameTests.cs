@@ -22,7 +22,6 @@ public class GameTests
 		return file;
 	}
 
-	static string Screen(string output) { return string.Join("\n", HostRun.LastScreen(output)); }
 	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 	static BlockGravity[] Blocks() { return UnityEngine.Object.FindObjectsOfType<BlockGravity>(); }
 
@@ -37,7 +36,7 @@ public class GameTests
 		string gap = Play("click FitTheGap", 1, "wait 1\nwhere Block(Clone)\nkey D 0.5\nwhere Player_Obj\nscreen\n");
 		Assert.Contains("Block(Clone) (-7.00, 8.53", gap);
 		Assert.Contains("Player_Obj (4.00, 0.40", gap);
-		Assert.Contains("box Score: 0", Screen(gap));
+		Assert.Contains("box Score: 0", HostRun.Last(gap));
 		Assert.Equal(-4, GameManager.Score);
 	}
 
@@ -61,7 +60,7 @@ public class GameTests
 	{
 		string output = Play("click FitTheGap", 13, "wait 0.1\nwhere Pickup(Clone)\nwait 7\nscreen\nwait 16\n");
 		Assert.Contains("Pickup(Clone) (0.00, 9.", output);
-		Assert.Contains("box Score: 0\nbox Highscore: 0\nbox Coins: 1", Screen(output));
+		Assert.Contains("box Score: 0\nbox Highscore: 0\nbox Coins: 1", HostRun.Last(output));
 		Assert.Equal(-5 + 5 + 1, GameManager.Score);
 		Assert.Empty(Blocks());
 	}
@@ -87,7 +86,7 @@ public class GameTests
 		string output = Play(Easy, 1, "wait 3\nscreen\nkey A 2\nkey Space 0.3\nkey D 0.2\nwait 0.5\nscreen\n",
 			Prefs("ShowFPS=1", "ShowCurrentHeightLine=1", "high_score_ClassicEasy=1"));
 		Assert.Contains("box Highscore\nbox ScoreLine\nlabel FPS: 51\nbutton PauseButton\nbox Score: 0\nbox Highscore: 1\nbox Coins: 0", output);
-		Assert.Contains("box HighScoreLine\nlabel FPS: 51\nbutton PauseButton\nbox Score: 2\nbox Highscore: 2\nbox Coins: 0", Screen(output));
+		Assert.Contains("box HighScoreLine\nlabel FPS: 51\nbutton PauseButton\nbox Score: 2\nbox Highscore: 2\nbox Coins: 0", HostRun.Last(output));
 	}
 
 	[Fact]
@@ -98,11 +97,11 @@ public class GameTests
 		string boost = Play(ArcadeEasy, 5, "key A 0.8\nwait 3\nscreen\nkey Space 0.4\nwhere Player_Obj\nwait 9.5\nscreen\n", Prefs("pickup.Jump Boost=2"));
 		Assert.Contains("box Coins: 0\nbox 9\n", boost);
 		Assert.Contains("Player_Obj (-4.00, 3.", boost);
-		Assert.EndsWith("box Coins: 0", Screen(boost));
+		Assert.EndsWith("box Coins: 0", HostRun.Last(boost));
 		string shield = Play("choose ArcadeBox 2", 5, "wait 7.5\nkey D 0.4\nwait 4\nscreen\nkey D 0.2\nwait 1.5\nwhere Player_Obj\nscreen\nwait 5\nscreen\n");
 		Assert.Contains("box Coins: 0\nbox Shield\n", shield);
 		Assert.Contains("Player_Obj (3.00, 1.40, 0.00)\nscene game\nbutton ButtonLeft", shield);
-		Assert.Contains("window GAME OVER", Screen(shield));
+		Assert.Contains("window GAME OVER", HostRun.Last(shield));
 	}
 
 	[Fact]
@@ -110,13 +109,13 @@ public class GameTests
 	{
 		string prefs = HostRun.NewPrefs(), dying = "key A 0.8\nwait 12\n";
 		string first = Play(Hard, 5, dying + "screen\n", prefs);
-		Assert.EndsWith("window GAME OVER\nlabel YOUR SCORE: 1\\nHIGHSCORE: 1\\nCoins: 1\nbutton BACK TO MAIN MENU\nbutton RESTART", Screen(first));
+		Assert.EndsWith("window GAME OVER\nlabel YOUR SCORE: 1\\nHIGHSCORE: 1\\nCoins: 1\nbutton BACK TO MAIN MENU\nbutton RESTART", HostRun.Last(first));
 		Assert.Equal("Runner_death", Find<Animator>("Player_Obj").state);
 		Assert.Equal("game over", Find<AudioSource>("Audio Source").lastOneShot.name);
 		Assert.Contains("box Score: 0\nbox Highscore: 1", Play(Hard, 5, dying + "click RESTART\nscreen\n", prefs));
 		string menu = Play(Hard, 5, dying + "click BACK TO MAIN MENU\nscreen\nclick Play\nscreen\n", prefs);
 		Assert.Contains("scene menu\nui-text CoinDisplay: Coins: 3", menu);
-		Assert.Contains("Classic Hard - Highscore: 1]", Screen(menu));
+		Assert.Contains("Classic Hard - Highscore: 1]", HostRun.Last(menu));
 		string saved = File.ReadAllText(prefs);
 		Assert.Contains("high_score_ClassicHard\t1\n", saved);
 		Assert.Contains("Current_Coins\t3\n", saved);

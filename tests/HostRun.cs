@@ -25,11 +25,19 @@ public static class HostRun
 		return output.ToString();
 	}
 
-	/// <summary>The lines of the last "screen" in the output.</summary>
-	public static string[] LastScreen(string output)
+	/// <summary>The last "screen" in the output, from its scene line.</summary>
+	public static string Last(string output)
 	{
 		string[] lines = output.Replace("\r", "").Split('\n');
 		int start = System.Array.FindLastIndex(lines, l => l.StartsWith("scene "));
-		return lines.Skip(start).Where(l => l.Length > 0).ToArray();
+		return string.Join("\n", lines.Skip(start).Where(l => l.Length > 0));
+	}
+
+	/// <summary>A temp file holding these lines, spaces read as tabs (a PlayerPrefs file or the Play services store).</summary>
+	public static string Written(string lines)
+	{
+		string path = NewPrefs();
+		File.WriteAllText(path, lines.Replace(' ', '\t'));
+		return path;
 	}
 }

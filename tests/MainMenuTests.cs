@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 // The immediate-mode menu (--menu MainMenu) and the Functions buttons in its scene.
@@ -9,19 +8,10 @@ public class MainMenuTests
 		return HostRun.Run("key Space 0.1\n" + commands, "--menu", "MainMenu", "--prefs", prefs, "--platform", platform);
 	}
 
-	static string Last(string output) { return string.Join("\n", HostRun.LastScreen(output)); }
-
-	static string Prefs(string lines)
-	{
-		string prefs = HostRun.NewPrefs();
-		File.WriteAllText(prefs, lines.Replace(' ', '\t'));
-		return prefs;
-	}
-
 	[Fact]
 	public void B7_SetMoneyStoresTheCoinsAndResetAllLocksTheCharacters()
 	{
-		string prefs = Prefs("int Current_Coins 60\n");
+		string prefs = HostRun.Written("int Current_Coins 60\n");
 		Assert.Contains("box Ninja:\\n\\nSelected", Menu(prefs, "click Shop\nclick Characters\nclick Ninja\nclick Ninja\nscreen\n"));
 		Menu(prefs, "click Set Money\nclick Reset All\n");
 		Assert.Contains("label Coins: 5000\nbutton Back\nbox Runner:\\n\\nSelected\nbutton Ninja\\n\\n5000 / 50", Menu(prefs, "click Shop\nclick Characters\nscreen\n"));
@@ -55,7 +45,7 @@ public class MainMenuTests
 	[Fact]
 	public void C3_ShopBuysUpgradesAndSelectsWhatTheCoinsCover()
 	{
-		string prefs = Prefs("int Current_Coins 180\n");
+		string prefs = HostRun.Written("int Current_Coins 180\n");
 		string output = Menu(prefs, "click Shop\nclick Characters\nclick Ninja\nclick Ninja\nscreen\nclick Back\nclick Pickups\nclick Jump\nclick Jump\nclick Speed\nscreen\nclick Back\n" +
 			"click Blocks\nclick Gold\nclick Wood\nscreen\nclick Wood\nclick Back\nclick Back\n");
 		string[] screens = output.Split("scene menu\ntexture Background alpha=1.00\n");
@@ -68,7 +58,7 @@ public class MainMenuTests
 	[Fact]
 	public void C4_SingleplayerShowsTheModesHighscoresThenLoadsTheGame()
 	{
-		string prefs = Prefs("int high_score_ArcadeMiddle 42\nint high_score_ClassicHard 9\n");
+		string prefs = HostRun.Written("int high_score_ArcadeMiddle 42\nint high_score_ClassicHard 9\n");
 		string output = Menu(prefs, "click Singleplayer\nscreen\nclick Classic\nscreen\nclick Back\nclick Arcade\nscreen\nclick Medium\nscreen\n");
 		string[] screens = output.Split("scene ");
 		Assert.Contains("button Classic\nbutton Arcade\nbutton Back", screens[1]);
@@ -83,7 +73,7 @@ public class MainMenuTests
 	{
 		string output = Menu(HostRun.NewPrefs(), "click ChangeLogButton\nscreen\nclick Back\nscreen\n");
 		Assert.Contains("button Back\nbox Version 1.1\\n- Fit the gap mode\\n- Block styles in the shop\n", output);
-		Assert.Contains("button SettingsGear", Last(output));
+		Assert.Contains("button SettingsGear", HostRun.Last(output));
 	}
 
 	[Fact]
@@ -91,7 +81,7 @@ public class MainMenuTests
 	{
 		string output = Menu(HostRun.NewPrefs(), "click Shop\nkey S 0.1\nscreen\ntouch 600 300 0.2 0 10\nscreen\n");
 		Assert.Contains("button No servers found\\nPress to refresh\nbutton Create Server", output);
-		Assert.Contains("scroll 0,90\nbutton No servers found", Last(output));
+		Assert.Contains("scroll 0,90\nbutton No servers found", HostRun.Last(output));
 	}
 
 	[Fact]
@@ -102,7 +92,7 @@ public class MainMenuTests
 		Assert.DoesNotContain("Exit Game", output);
 		Assert.Contains("button Control\nbutton Synchronization\n", output);
 		Assert.Contains("button Music: On\nbutton Effects: Off\nbutton Back", output);
-		Assert.Contains("box Touch-Buttons\nbutton Touch-Buttons\nbutton G-Sensor\nbutton Swipe\nbutton Back", Last(output));
+		Assert.Contains("box Touch-Buttons\nbutton Touch-Buttons\nbutton G-Sensor\nbutton Swipe\nbutton Back", HostRun.Last(output));
 	}
 
 	[Fact]
@@ -110,7 +100,7 @@ public class MainMenuTests
 	{
 		string output = Menu(HostRun.NewPrefs(), "click SettingsGear\nclick Multiplayer\ntype DEV_MENU\nclick Back\nscreen\nclick Back\nclick Shop\nclick Characters\nclick Ninja\nscreen\nclick Back\nclick Pickups\nclick Jump\nscreen\n");
 		Assert.DoesNotContain("Dev-Menü", output);
-		Assert.Contains("label Coins: 0\nbutton Jump Boost (1 / 3) - Cost: 20", Last(output));
+		Assert.Contains("label Coins: 0\nbutton Jump Boost (1 / 3) - Cost: 20", HostRun.Last(output));
 		Assert.Contains("button Ninja\\n\\n0 / 50", output);
 	}
 }

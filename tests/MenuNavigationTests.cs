@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 // The uGUI menu (the default --menu), driven as a player drives it.
@@ -10,19 +9,10 @@ public class MenuNavigationTests
 		return HostRun.Run("key Space 0.1\n" + commands, options.Length > 0 ? new[] { "--prefs", prefs, options[0], options[1] } : new[] { "--prefs", prefs });
 	}
 
-	static string Last(string output) { return string.Join("\n", HostRun.LastScreen(output)); }
-
-	static string Prefs(string lines)
-	{
-		string prefs = HostRun.NewPrefs();
-		File.WriteAllText(prefs, lines.Replace(' ', '\t'));
-		return prefs;
-	}
-
 	[Fact]
 	public void B1_OpeningFillsLabelsHighscoresAndOneShopButtonPerItem()
 	{
-		string prefs = Prefs("int high_score_ArcadeMiddle 42\nint high_score_FitTheGap 7\nint ControlMode 3\nint Current_Coins 60\n");
+		string prefs = HostRun.Written("int high_score_ArcadeMiddle 42\nint high_score_FitTheGap 7\nint ControlMode 3\nint Current_Coins 60\n");
 		string output = Menu(prefs, "screen\nclick Play\nscreen\nclick Back\nclick Settings\nscreen\nclick Back\nclick Shop\nscreen\n");
 		string[] screens = output.Split("scene menu\n");
 		Assert.Equal("ui-text CoinDisplay: Coins: 60\nui-button Play\nui-text Label: Play\nui-button Settings\nui-text Label: Settings\nui-button Shop\nui-text Label: Shop\nui-button Exit\nui-text Label: Exit\n", screens[1]);
@@ -59,7 +49,7 @@ public class MenuNavigationTests
 		Assert.Single(output.Split("scene menu")[1..]);
 		foreach (string shown in new[] { "Graphics: Fastest", "Framelimiter: On", "Music: 43%", "Effects: 80%", "ui-button 200 Coins" })
 			Assert.Contains(shown, output);
-		string next = Last(Menu(prefs, "click Settings\nscreen\n"));
+		string next = HostRun.Last(Menu(prefs, "click Settings\nscreen\n"));
 		foreach (string shown in new[] { "Framelimiter: On", "Reached Height Line: On", "MusicBox: Music: 43%", "ui-slider MusicSlider: 43", "EffectsBox: Effects: 80%", "Show FPS: On", "MultiplayerNameBox: Alice", "ControlBox: Touch-Buttons" })
 			Assert.Contains(shown, next);
 		Assert.DoesNotContain("200 Coins", next);
@@ -74,13 +64,13 @@ public class MenuNavigationTests
 		Assert.Contains("Costs: 80 (red)", screens[1]);
 		Assert.Contains("Costs: 80 (green)", screens[2]);
 		Assert.Contains("Runner\nui-text CharacterStatusText: Selected", screens[2]);
-		Assert.Contains("Runner\nui-text CharacterStatusText: Unlocked", Last(Menu(prefs, "click Shop\nscreen\n")));
+		Assert.Contains("Runner\nui-text CharacterStatusText: Unlocked", HostRun.Last(Menu(prefs, "click Shop\nscreen\n")));
 	}
 
 	[Fact]
 	public void B5_ShopBuysWhatTheCoinsCoverSelectsAndKeepsItAcrossRuns()
 	{
-		string prefs = Prefs("int Current_Coins 180\n");
+		string prefs = HostRun.Written("int Current_Coins 180\n");
 		string output = Menu(prefs, "click Shop\nclick Ninja\nclick Ninja\nclick Jump Boost\nclick Jump Boost\nclick Robot\nclick Wood\nclick Wood\nclick Gold\nclick Speed Boost\nclick Jump Boost\nscreen\n");
 		string[] expected = { "CoinDisplay: Coins: 20", "Runner\nui-text CharacterStatusText: Unlocked (green)", "Ninja\nui-text CharacterStatusText: Selected",
 			"Robot\nui-text CharacterStatusText: Locked\\nCosts: 100 (red)", "Stone\nui-text BlockStatusText: Unlocked", "Wood\nui-text BlockStatusText: Selected",
@@ -96,11 +86,11 @@ public class MenuNavigationTests
 		GameManager.CurrentGameMode = GameManager.GameMode.ClassicEasy;
 		string output = Menu(prefs, "click Play\nchoose ArcadeBox 3\nchoose ClassicBox -1\nscreen\nchoose ArcadeBox 2\nscreen\n");
 		Assert.Contains("scene menu\nui-dropdown ClassicBox", output);
-		Assert.StartsWith("scene game", Last(output));
+		Assert.StartsWith("scene game", HostRun.Last(output));
 		Assert.Equal(GameManager.GameMode.ArcadeHard, GameManager.CurrentGameMode);
 		Menu(prefs, "click Play\nchoose ClassicBox 1\n");
 		Assert.Equal(GameManager.GameMode.ClassicMiddle, GameManager.CurrentGameMode);
-		Assert.StartsWith("scene game", Last(Menu(prefs, "click Play\nclick FitTheGap\nscreen\n")));
+		Assert.StartsWith("scene game", HostRun.Last(Menu(prefs, "click Play\nclick FitTheGap\nscreen\n")));
 		Assert.Equal(GameManager.GameMode.FitTheGap, GameManager.CurrentGameMode);
 	}
 
@@ -110,17 +100,17 @@ public class MenuNavigationTests
 		string prefs = HostRun.NewPrefs();
 		string output = Menu(prefs, "screen\nclick Settings\nclick MusicButton\nclick G-Sensor\nscreen\n", "--platform", "Android");
 		Assert.DoesNotContain("Exit", output);
-		string settings = Last(output);
+		string settings = HostRun.Last(output);
 		foreach (string shown in new[] { "Music: On", "Effects: Off", "ControlBox: G-Sensor", "ui-button Swipe" }) Assert.Contains(shown, settings);
 		foreach (string hidden in new[] { "Slider", "Keyboard", "Framelimiter" }) Assert.DoesNotContain(hidden, settings);
-		Assert.Contains("ControlBox: Touch-Buttons", Last(Menu(HostRun.NewPrefs(), "click Settings\nscreen\n", "--platform", "Android")));
+		Assert.Contains("ControlBox: Touch-Buttons", HostRun.Last(Menu(HostRun.NewPrefs(), "click Settings\nscreen\n", "--platform", "Android")));
 	}
 
 	[Fact]
 	public void AnEmptyNameIsStoredButReadBackAsPlayer()
 	{
 		string prefs = HostRun.NewPrefs();
-		Assert.Contains("MultiplayerNameBox: \n", Last(Menu(prefs, "click Settings\ntype\nclick Save\nscreen\n")));
-		Assert.Contains("MultiplayerNameBox: Player", Last(Menu(prefs, "click Settings\nscreen\n")));
+		Assert.Contains("MultiplayerNameBox: \n", HostRun.Last(Menu(prefs, "click Settings\ntype\nclick Save\nscreen\n")));
+		Assert.Contains("MultiplayerNameBox: Player", HostRun.Last(Menu(prefs, "click Settings\nscreen\n")));
 	}
 }

@@ -4,25 +4,15 @@ using Xunit;
 // Play services on Android: sign-in, the lists, the reports and the highscore download.
 public class SocialTests
 {
-	/// <summary>A temp file holding these lines, spaces read as tabs (prefs and the Play services store).</summary>
-	static string Lines(string lines)
-	{
-		string path = HostRun.NewPrefs();
-		File.WriteAllText(path, lines.Replace(' ', '\t'));
-		return path;
-	}
-
 	static string Android(string menu, string prefs, string social, string commands)
 	{
 		return HostRun.Run("key Space 0.1\nwait 0.1\n" + commands, "--menu", menu, "--prefs", prefs, "--social", social, "--platform", "Android");
 	}
 
-	static string Last(string output) { return string.Join("\n", HostRun.LastScreen(output)); }
-
 	[Fact]
 	public void F1_SignInAtStartThenTheButtonsShowWhatWasReported()
 	{
-		string social = Lines("achievement ACHIEVEMENT_ID_FIRST_COIN 100\nleaderboard LEADERBOARD_ID_ARCADE_HARD 31\n");
+		string social = HostRun.Written("achievement ACHIEVEMENT_ID_FIRST_COIN 100\nleaderboard LEADERBOARD_ID_ARCADE_HARD 31\n");
 		string[] screens = Android("MenuNavigation", HostRun.NewPrefs(), social,
 			"click Achievements\nscreen\nclick Dismiss\nscreen\nclick Leaderboard\nscreen\n").Split("scene menu\n");
 		Assert.StartsWith("window Achievements\nlabel ACHIEVEMENT_ID_FIRST_COIN: 100\nbutton Dismiss\n", screens[1]);
@@ -37,7 +27,7 @@ public class SocialTests
 
 	static string Run(string platform, string social, string commands)
 	{
-		return HostRun.Run("key Space 0.1\n" + ShopAndRun + commands, "--prefs", Lines("int Current_Coins 180\n"), "--social", social, "--platform", platform, "--seed", "5");
+		return HostRun.Run("key Space 0.1\n" + ShopAndRun + commands, "--prefs", HostRun.Written("int Current_Coins 180\n"), "--social", social, "--platform", platform, "--seed", "5");
 	}
 
 	[Fact]
@@ -46,7 +36,7 @@ public class SocialTests
 		string output = Run("Android", HostRun.NewPrefs(), "click Achievements\nscreen\nclick Dismiss\nclick Leaderboard\nscreen\n");
 		Assert.Contains("window Achievements\nlabel ACHIEVEMENT_ID_CHARACTER_UNLOCK: 100\nlabel ACHIEVEMENT_ID_BLOCK_UNLOCK: 100\nlabel YOUR_BUY_ACHIEVEMENT_ID: 100\n" +
 			"label ACHIEVEMENT_ID_FIRST_COIN: 100\nlabel ACHIEVEMENT_ID_50_COINS: 100\nbutton Dismiss\n", output);
-		Assert.StartsWith("scene menu\nwindow Leaderboards\nlabel LEADERBOARD_ID_CLASSIC_HARD: 1\nbutton Dismiss", Last(output));
+		Assert.StartsWith("scene menu\nwindow Leaderboards\nlabel LEADERBOARD_ID_CLASSIC_HARD: 1\nbutton Dismiss", HostRun.Last(output));
 	}
 
 	[Fact]
@@ -67,19 +57,19 @@ public class SocialTests
 	[Fact]
 	public void F3_DownloadKeepsTheLeaderboardScoresThatBeatTheStoredHighscores()
 	{
-		string social = Lines("leaderboard LEADERBOARD_ID_CLASSIC_HARD 42\nleaderboard LEADERBOARD_ID_ARCADE_EASY 7\nleaderboard LEADERBOARD_ID_FIT_THE_GAP 5\n");
-		string prefs = Lines("int high_score_ArcadeEasy 9\n");
+		string social = HostRun.Written("leaderboard LEADERBOARD_ID_CLASSIC_HARD 42\nleaderboard LEADERBOARD_ID_ARCADE_EASY 7\nleaderboard LEADERBOARD_ID_FIT_THE_GAP 5\n");
+		string prefs = HostRun.Written("int high_score_ArcadeEasy 9\n");
 		string output = Android("MenuNavigation", prefs, social, "click Settings\nclick DownloadScores\nscreen\nwait 0.2\nscreen\n");
 		Assert.Contains("Label: Download GooglePlay Highscores: 1 / 6", output);
-		Assert.Contains("Label: Download GooglePlay Highscores: Finished!", Last(output));
-		string play = Last(Android("MenuNavigation", prefs, social, "click Play\nscreen\n"));
+		Assert.Contains("Label: Download GooglePlay Highscores: Finished!", HostRun.Last(output));
+		string play = HostRun.Last(Android("MenuNavigation", prefs, social, "click Play\nscreen\n"));
 		Assert.Contains("[Classic Easy - Highscore: 0 | Classic Medium - Highscore: 0 | Classic Hard - Highscore: 42]", play);
 		Assert.Contains("[Arcade Easy - Highscore: 9 | Arcade Medium - Highscore: 0 | Arcade Hard - Highscore: 0]", play);
 		Assert.Contains("Fit the gap - Highscore: 0", play);
 
-		output = Android("MainMenu", Lines(""), social, "click SettingsGear\nclick Synchronization\nclick Download\nscreen\nwait 0.2\nscreen\nclick Back\nclick Back\nclick Singleplayer\nclick Classic\nscreen\n");
+		output = Android("MainMenu", HostRun.Written(""), social, "click SettingsGear\nclick Synchronization\nclick Download\nscreen\nwait 0.2\nscreen\nclick Back\nclick Back\nclick Singleplayer\nclick Classic\nscreen\n");
 		Assert.Contains("box Downloading GooglePlay Highscores: 1 / 6", output);
 		Assert.Contains("box Downloading GooglePlay Highscores: Finished!", output);
-		Assert.Contains("button Hard - Highscore: 42", Last(output));
+		Assert.Contains("button Hard - Highscore: 42", HostRun.Last(output));
 	}
 }
