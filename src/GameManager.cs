@@ -189,21 +189,19 @@ public class GameManager : MonoBehaviour
                     GUI.Box(new Rect(Screen.width / 4, Screen.height * 4 / 15, Screen.width / 2, Screen.height * 3 / 15), "You will lose your current progress and coins!", LabelStyle);
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 8 / 15, Screen.width / 2, Screen.height * 2 / 15), "Continue", ButtonStyle))
                     {
+                        if (Network.isServer || Network.isClient) Network.Disconnect();
                         LostGame = false; Pause = false; Score = 0; CollectedCoins = 0; Application.LoadLevel("menu");
                     }
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 11 / 15, Screen.width / 2, Screen.height * 2 / 15), "Abort", ButtonStyle)) Pause = false;
-                    // This runs on every GUI pass while the confirm screen is open, not only when
-                    // Continue is pressed.
-                    if (Network.isServer || Network.isClient) Network.Disconnect();
                     break;
                 case 2:
                     GUI.Box(new Rect(Screen.width / 4, Screen.height * 4 / 15, Screen.width / 2, Screen.height * 3 / 15), "You will lose your current progress and coins!", LabelStyle);
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 8 / 15, Screen.width / 2, Screen.height * 2 / 15), "Continue", ButtonStyle))
                     {
+                        if (Network.isServer || Network.isClient) Network.Disconnect();
                         LostGame = false; Pause = false; Score = 0; CollectedCoins = 0; Application.LoadLevel("game");
                     }
                     if (GUI.Button(new Rect(Screen.width / 4, Screen.height * 11 / 15, Screen.width / 2, Screen.height * 2 / 15), "Abort", ButtonStyle)) Pause = false;
-                    if (Network.isServer || Network.isClient) Network.Disconnect();
                     break;
                 default:
                     PauseMenu = 0;

@@ -1185,9 +1185,10 @@ public class MainMenu : MonoBehaviour {
 	
 	void Update()
 	{
-		// The S key opens the online server list from any screen but, unlike the menu button, does
+		// The S key opens the online server list from any screen without a text field (the name,
+		// server creation and LAN screens take it as a letter) but, unlike the menu button, does
 		// not clear the old host list first.
-		if (Input.GetKeyDown(KeyCode.S))
+		if (Input.GetKeyDown(KeyCode.S) && menuid != 9 && menuid != 26 && menuid != 27)
 		{
 			MasterServer.RequestHostList("WallFall_DevForce");
 			MultiplayerData = MasterServer.PollHostList();
@@ -1258,11 +1259,11 @@ public class MainMenu : MonoBehaviour {
 			bool SendHost = false;
 			foreach (string s in ConnectedPlayers)
 			{
-				// Entries are sent with " (Host)" appended, which clients simply display; a name
-				// equal to the newcomer's is skipped once so the joiner is not sent to themselves.
+				// Entries are sent as listed, the host's with its " (Host)" suffix; a name equal to
+				// the newcomer's is skipped once so the joiner is not sent to themselves.
 				if (s != playername || SendHost)
 				{
-					network_View.RPC("PlayerJoined",RPCMode.Others,s + " (Host)",playername);
+					network_View.RPC("PlayerJoined",RPCMode.Others,s,playername);
 				}else{
 					SendHost = true;
 				}
@@ -1300,8 +1301,7 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// PlayerLeaved removes the name on the server, then relays only the host's own multiplayer
-	/// name to clients rather than the leaver's.
+	/// PlayerLeaved removes the name on the server, then relays it to the clients.
 	/// </summary>
 	[RPC]
 	public void PlayerLeaved(string playername,string dest_player)
@@ -1311,7 +1311,7 @@ public class MainMenu : MonoBehaviour {
 			// List.Remove drops only the first matching entry and does nothing when the name is
 			// absent.
 			ConnectedPlayers.Remove(playername);
-			network_View.RPC("PlayerLeaved",RPCMode.Others, Settings.multiplayer_name, string.Empty);
+			network_View.RPC("PlayerLeaved",RPCMode.Others, playername, string.Empty);
 		}else{
 			
 			if (dest_player != string.Empty)

@@ -62,6 +62,8 @@ public class PickupButton : MonoBehaviour
         else
         {
 			this.PickupLevelText.text = this.mydefine.pickup_level + " / " + this.mydefine.max_pickup_level;
+			this.PickupCostText.gameObject.SetActive(true); this.CoinImage.gameObject.SetActive(true);
+			this.ButtonImage.color = Color.white;
 			// For example, level 3 costs 60 coins. Level 0 would cost nothing.
 			this.PickupCostText.text = (this.mydefine.pickup_level*20) + " x";
 			

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
         spriterend = GetComponent<SpriteRenderer>();
         anim = GetComponent<Animator>();
         boxcoll = GetComponent<BoxCollider2D>();
-        current_x_pos = Mathf.RoundToInt(transform.position.y);
+        current_x_pos = Mathf.RoundToInt(transform.position.x-0.5f);
 
         // reset buffs
         hasShield = false;

@@ -256,11 +256,11 @@ public class WallSpawn : MonoBehaviour {
     //return the article from xspawnpoint, used for blocks
     public int GetArrayIndex(float x_pos)
     {
-        // Gives the distance from the spawnpoint plus half a cell. For example, x = spawn + 2.5
-        // gives |-2.0| = 2, and Abs keeps the index non-negative.
-        var index = gameObject.transform.position.x - x_pos + 0.5f;
+        // Gives the distance from the spawnpoint less half a cell. For example, x = spawn + 2.5
+        // gives 2, and x left of the spawnpoint gives a negative index.
+        var index = x_pos - gameObject.transform.position.x - 0.5f;
 
-        return Mathf.RoundToInt(Mathf.Abs(index));
+        return Mathf.RoundToInt(index);
     }
     public int isLowestPoint()
     {
@@ -291,9 +291,8 @@ public class WallSpawn : MonoBehaviour {
                     return indexs[0];
                 else
                 {
-                    // With ints, Range(0, n-1) gives 0..n-2, and RoundToInt rounds halves to even.
-                    // For n = 3, 0.5 and 1.5 become 0 and 2, and for n = 2 the result is always 0.
-                    return indexs[Mathf.RoundToInt(Random.Range(0, indexs.Count - 1) + 0.5f)];
+                    // With ints, Range(0, n) gives any of the n lagging columns.
+                    return indexs[Random.Range(0, indexs.Count)];
                 }
 
             }
@@ -336,10 +335,13 @@ public class WallSpawn : MonoBehaviour {
                BlockGravity.GetComponent<Renderer>().material.color = color;
             int index = GetArrayIndex(BlockGravity.gameObject.transform.position.x);
             // Takes the column's count before this block and then increments it, so blocks in one
-            // column get 0, 1, 2 and so on. This path has no range check, so the position must map
-            // to a column inside the array.
-            BlockGravity.stopfalling = currentheigths[index];
-            currentheigths[index] += 1;
+            // column get 0, 1, 2 and so on. A block left of the columns (offset 0) is destroyed
+            // instead; no position maps right of them.
+            if (index < 0) Destroy(obj);
+            else {
+                BlockGravity.stopfalling = currentheigths[index];
+                currentheigths[index] += 1;
+            }
         } else
         {
             //Just for the multiple blocks

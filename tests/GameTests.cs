@@ -53,6 +53,8 @@ public class GameTests
 		Assert.Contains(blocks, b => b.transform.parent.name == "DoubleBlock(Clone)");
 		var spawn = Find<WallSpawn>("BlockSpawn");
 		Assert.True(spawn.timeperbrick < 2 && spawn.currentGravity > 2.5f);
+		// Seed 28's first drop lies left of the columns (offset 0): it is removed, not counted in column 1.
+		Assert.Contains("Block(Clone) not found", Play(Easy, 28, "wait 1\nwhere Block(Clone)\n"));
 	}
 
 	[Fact]

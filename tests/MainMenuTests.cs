@@ -79,7 +79,9 @@ public class MainMenuTests
 	[Fact]
 	public void C6_TheSKeyOpensTheServerListAndADragScrolls()
 	{
-		string output = Menu(HostRun.NewPrefs(), "click Shop\nkey S 0.1\nscreen\ntouch 600 300 0.2 0 10\nscreen\n");
+		string output = Menu(HostRun.NewPrefs(), "click SettingsGear\nclick Multiplayer\nkey S 0.1\nscreen\nclick Back\nclick Back\nclick Shop\nkey S 0.1\nscreen\ntouch 600 300 0.2 0 10\nscreen\n");
+		// On a screen with a text field the S is a typed letter.
+		Assert.Contains("box Multiplayer-Name\nfield Player\n", output.Split("scene ")[1]);
 		Assert.Contains("button No servers found\\nPress to refresh\nbutton Create Server", output);
 		Assert.Contains("scroll 0,90\nbutton No servers found", HostRun.Last(output));
 	}

@@ -27,23 +27,33 @@ public class NetworkTests
 	{
 		HostRun.Fresh();
 		string hosts = Path.GetTempFileName();
-		var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-		foreach (string arg in new[] { Path.Combine(System.AppContext.BaseDirectory, "Example.dll"), "--menu", "MainMenu", "--prefs", HostRun.NewPrefs(), "--hosts", hosts, "--seed", "1" })
-			start.ArgumentList.Add(arg);
-		Process server = Process.Start(start);
+		Process Start(params string[] options)
+		{
+			var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+			foreach (string arg in new[] { Path.Combine(System.AppContext.BaseDirectory, "Example.dll"), "--menu", "MainMenu", "--prefs", HostRun.NewPrefs(), "--hosts", hosts }.Concat(options))
+				start.ArgumentList.Add(arg);
+			return Process.Start(start);
+		}
+		Process server = Start("--seed", "1");
+		// Aborting the pause menu's confirm screens keeps the match.
 		server.StandardInput.Write(string.Format(Menu, "Anna") + "click Create Server\ntype Alpha\nclick <\nclick Create Server\nwait 5\nscreen\n"
-			+ "click Start game\nwait 0.5\nkey D 0.2\nwhere Player_Obj\nwait 7.3\nscreen\nwait 9\nscreen\n");
+			+ "click Start game\nwait 0.5\nkey D 0.2\nwhere Player_Obj\nclick PauseButton\nclick Back to main menu\nclick Abort\nclick PauseButton\nclick Restart\nclick Abort\nwait 7.06\nscreen\nwait 9\nscreen\n");
 		server.StandardInput.Close();
 		for (int i = 0; i < 300 && !File.ReadAllText(hosts).Contains("Alpha"); i++) Thread.Sleep(100);
+		// Carl joins and leaves while Bob is in the room.
+		Process carl = Start();
+		carl.StandardInput.Write(string.Format(Menu, "Carl") + "click No servers\nclick Alpha\nwait 1\nclick Back\n");
+		carl.StandardInput.Close();
 
 		var output = new StringWriter();
 		Host.Run(new[] { "--menu", "MainMenu", "--prefs", HostRun.NewPrefs(), "--hosts", hosts },
-			new Commands(string.Format(Menu, "Bob") + "click No servers\nscreen\nclick Alpha\nwait 2\nscreen\nwait 10\nscreen\n#ghost\nwait 12\nscreen\n"), output);
+			new Commands(string.Format(Menu, "Bob") + "click No servers\nscreen\nclick Alpha\nwait 4\nscreen\nwait 8\nscreen\n#ghost\nwait 12\nscreen\n"), output);
 		string[] seen = output.ToString().Split("scene "), served = server.StandardOutput.ReadToEnd().Split("scene ");
 		server.WaitForExit();
+		carl.WaitForExit();
 
 		Assert.Contains("button Alpha ( 1 / 8 )", seen[1]);
-		Assert.Contains("box 2 / 8\nbutton Bob\nbutton Anna (Host)", seen[2]);
+		Assert.Contains("box 2 / 8\nbutton Bob\nbutton Anna (Host)\nbutton Back", seen[2]);
 		Assert.Contains("box 2 / 8\nbutton Anna (Host)\nbutton Bob\n", served[1]);
 		// Each sees the other's ghost with its name; the server's pieces buried both; both count down.
 		Assert.Contains("game\nlabel Your Score: 0\\n\\n\\nBob: 0\\nAnna: 0\\n\\nBack to main menu in", seen[3]);
