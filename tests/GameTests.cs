@@ -1,4 +1,4 @@
-// The game's jobs (D1 to D9) through the host, each run started from the menu as a player starts it.
+// The game through the host, each run started from the menu as a player starts it.
 using System.IO;
 using System.Linq;
 using UnityEngine;

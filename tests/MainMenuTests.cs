@@ -9,7 +9,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void B7_SetMoneyStoresTheCoinsAndResetAllLocksTheCharacters()
+	public void SetMoneyStoresTheCoinsAndResetAllLocksTheCharacters()
 	{
 		string prefs = HostRun.Written("int Current_Coins 60\n");
 		Assert.Contains("box Ninja:\\n\\nSelected", Menu(prefs, "click Shop\nclick Characters\nclick Ninja\nclick Ninja\nscreen\n"));
@@ -18,7 +18,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C1_MainScreenShowsLogoIconsAndModesAndExitEndsTheProgram()
+	public void MainScreenShowsLogoIconsAndModesAndExitEndsTheProgram()
 	{
 		string output = Menu(HostRun.NewPrefs(), "screen\nclick Exit Game\nscreen\n");
 		Assert.Equal("scene menu\ntexture Background alpha=1.00\nbox texture Logo\nbutton SettingsGear\nbutton ChangeLogButton\nbutton Singleplayer\nbutton Shop\nbutton Exit Game\nbutton Multiplayer\nbutton LAN\n" +
@@ -26,7 +26,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C2_SettingsScreensChangeAndBackSavesThem()
+	public void SettingsScreensChangeAndBackSavesThem()
 	{
 		string prefs = HostRun.NewPrefs();
 		string output = Menu(prefs, "click SettingsGear\nscreen\nclick Display\nclick Graphics\nclick Framelimiter\nscreen\nclick Back\nclick Audio\nslide 1 51\nscreen\nclick Back\n" +
@@ -43,7 +43,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C3_ShopBuysUpgradesAndSelectsWhatTheCoinsCover()
+	public void ShopBuysUpgradesAndSelectsWhatTheCoinsCover()
 	{
 		string prefs = HostRun.Written("int Current_Coins 180\n");
 		string output = Menu(prefs, "click Shop\nclick Characters\nclick Ninja\nclick Ninja\nscreen\nclick Back\nclick Pickups\nclick Jump\nclick Jump\nclick Speed\nscreen\nclick Back\n" +
@@ -56,7 +56,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C4_SingleplayerShowsTheModesHighscoresThenLoadsTheGame()
+	public void SingleplayerShowsTheModesHighscoresThenLoadsTheGame()
 	{
 		string prefs = HostRun.Written("int high_score_ArcadeMiddle 42\nint high_score_ClassicHard 9\n");
 		string output = Menu(prefs, "click Singleplayer\nscreen\nclick Classic\nscreen\nclick Back\nclick Arcade\nscreen\nclick Medium\nscreen\n");
@@ -69,7 +69,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C5_ChangelogShowsItsTextAndBackReturns()
+	public void ChangelogShowsItsTextAndBackReturns()
 	{
 		string output = Menu(HostRun.NewPrefs(), "click ChangeLogButton\nscreen\nclick Back\nscreen\n");
 		Assert.Contains("button Back\nbox Version 1.1\\n- Fit the gap mode\\n- Block styles in the shop\n", output);
@@ -77,7 +77,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void C6_TheSKeyOpensTheServerListAndADragScrolls()
+	public void TheSKeyOpensTheServerListAndADragScrolls()
 	{
 		string output = Menu(HostRun.NewPrefs(), "click SettingsGear\nclick Multiplayer\nkey S 0.1\nscreen\nclick Back\nclick Back\nclick Shop\nkey S 0.1\nscreen\ntouch 600 300 0.2 0 10\nscreen\n");
 		// On a screen with a text field the S is a typed letter.

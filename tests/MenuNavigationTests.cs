@@ -10,7 +10,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B1_OpeningFillsLabelsHighscoresAndOneShopButtonPerItem()
+	public void OpeningFillsLabelsHighscoresAndOneShopButtonPerItem()
 	{
 		string prefs = HostRun.Written("int high_score_ArcadeMiddle 42\nint high_score_FitTheGap 7\nint ControlMode 3\nint Current_Coins 60\n");
 		string output = Menu(prefs, "screen\nclick Play\nscreen\nclick Back\nclick Settings\nscreen\nclick Back\nclick Shop\nscreen\n");
@@ -28,7 +28,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B2_PanelsShowOneAtATimeAndCoinDisplaysRefresh()
+	public void PanelsShowOneAtATimeAndCoinDisplaysRefresh()
 	{
 		string prefs = HostRun.NewPrefs();
 		string output = Menu(prefs, "click Play\nscreen\nclick Back\nclick Settings\ntype 13061998\nclick 200 Coins\nscreen\nclick Back\nscreen\nclick Shop\nscreen\n");
@@ -41,7 +41,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B3_SettingsChangeTheirLabelsAndAreKeptAcrossRuns()
+	public void SettingsChangeTheirLabelsAndAreKeptAcrossRuns()
 	{
 		string prefs = HostRun.NewPrefs();
 		string output = Menu(prefs, "click Settings\nclick GraphicsButton\nclick FrameLimiter\nclick ShowScoreLine\nslide 1 42.6\nslide 2 80\nclick ShowFPS\n" +
@@ -56,7 +56,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B4_DevPanelSetsCoinsRecoloursTheShopAndSelectsTheDoctor()
+	public void DevPanelSetsCoinsRecoloursTheShopAndSelectsTheDoctor()
 	{
 		string prefs = HostRun.NewPrefs();
 		string output = Menu(prefs, "click Settings\ntype 13061998\nclick Back\nclick Shop\nclick 200 Coins\nscreen\nclick Update Shop\nscreen\nclick Badass Doctor\n");
@@ -68,7 +68,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B5_ShopBuysWhatTheCoinsCoverSelectsAndKeepsItAcrossRuns()
+	public void ShopBuysWhatTheCoinsCoverSelectsAndKeepsItAcrossRuns()
 	{
 		string prefs = HostRun.Written("int Current_Coins 180\n");
 		string output = Menu(prefs, "click Shop\nclick Ninja\nclick Ninja\nclick Jump Boost\nclick Jump Boost\nclick Robot\nclick Wood\nclick Wood\nclick Gold\nclick Speed Boost\nclick Jump Boost\nscreen\n");
@@ -80,7 +80,7 @@ public class MenuNavigationTests
 	}
 
 	[Fact]
-	public void B6_ModesStartFromTheDropdownsAndFitTheGapButOtherIndexesDoNothing()
+	public void ModesStartFromTheDropdownsAndFitTheGapButOtherIndexesDoNothing()
 	{
 		string prefs = HostRun.NewPrefs();
 		GameManager.CurrentGameMode = GameManager.GameMode.ClassicEasy;

@@ -10,7 +10,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void F1_SignInAtStartThenTheButtonsShowWhatWasReported()
+	public void SignInAtStartThenTheButtonsShowWhatWasReported()
 	{
 		string social = HostRun.Written("achievement ACHIEVEMENT_ID_FIRST_COIN 100\nleaderboard LEADERBOARD_ID_ARCADE_HARD 31\n");
 		string[] screens = Android("MenuNavigation", HostRun.NewPrefs(), social,
@@ -31,7 +31,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void F2_ShopBuysACoinFiftyCoinsAndTheRunsScoreAreReported()
+	public void ShopBuysACoinFiftyCoinsAndTheRunsScoreAreReported()
 	{
 		string output = Run("Android", HostRun.NewPrefs(), "click Achievements\nscreen\nclick Dismiss\nclick Leaderboard\nscreen\n");
 		Assert.Contains("window Achievements\nlabel ACHIEVEMENT_ID_CHARACTER_UNLOCK: 100\nlabel ACHIEVEMENT_ID_BLOCK_UNLOCK: 100\nlabel YOUR_BUY_ACHIEVEMENT_ID: 100\n" +
@@ -55,7 +55,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void F3_DownloadKeepsTheLeaderboardScoresThatBeatTheStoredHighscores()
+	public void DownloadKeepsTheLeaderboardScoresThatBeatTheStoredHighscores()
 	{
 		string social = HostRun.Written("leaderboard LEADERBOARD_ID_CLASSIC_HARD 42\nleaderboard LEADERBOARD_ID_ARCADE_EASY 7\nleaderboard LEADERBOARD_ID_FIT_THE_GAP 5\n");
 		string prefs = HostRun.Written("int high_score_ArcadeEasy 9\n");
