@@ -481,12 +481,12 @@ public class MainMenu : MonoBehaviour {
 				// The desktop slider stores 1..101 and the label subtracts 1 to show 0..100%; 1 is
 				// the stored floor and reads as 0%.
 				GUILayout.Box("Musicvolume: " + (Settings.MusicSound - 1) + "%", LableStyle, GUILayout.Height((Screen.height / 10)));
-				Settings.MusicSound = Mathf.RoundToInt(GUILayout.HorizontalSlider(((float) Settings.MusicSound), 1, 101, GUILayout.Height((Screen.height / 10))));
+				Settings.MusicSound = Mathf.RoundToInt(GUILayout.HorizontalSlider(Settings.MusicSound, 1, 101, GUILayout.Height((Screen.height / 10))));
 				
 				GUILayout.Space((Screen.height / 30));
 				
 				GUILayout.Box("Effectvolume: " + (Settings.EffectSound - 1) + "%", LableStyle, GUILayout.Height((Screen.height / 10)));
-				Settings.EffectSound = Mathf.RoundToInt(GUILayout.HorizontalSlider(((float) Settings.EffectSound), 1, 101, GUILayout.Height((Screen.height / 10))));
+				Settings.EffectSound = Mathf.RoundToInt(GUILayout.HorizontalSlider(Settings.EffectSound, 1, 101, GUILayout.Height((Screen.height / 10))));
 				
 			}
 			GUILayout.EndScrollView();
@@ -819,7 +819,7 @@ public class MainMenu : MonoBehaviour {
 			}
 			
 			GUILayout.Box("Playeramount: " + ServerCreation.slotamount, ButtonStyle, GUILayout.Height((Screen.height / 10)));
-			ServerCreation.slotamount = Mathf.RoundToInt(GUILayout.HorizontalSlider(((float) ServerCreation.slotamount), 2f, 32f, GUILayout.Height((Screen.height / 10))));
+			ServerCreation.slotamount = Mathf.RoundToInt(GUILayout.HorizontalSlider(ServerCreation.slotamount, 2f, 32f, GUILayout.Height((Screen.height / 10))));
 			
 			GUILayout.BeginHorizontal();
 			

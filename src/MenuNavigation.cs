@@ -177,7 +177,7 @@ public class MenuNavigation : MonoBehaviour {
 
 
 			// create a button
-			GameObject button_prefab = (GameObject)Instantiate(CharacterButtonPref);
+			GameObject button_prefab = Instantiate(CharacterButtonPref);
 			// Buttons are parented in a loop, so their order follows AllCharacters. Locked-out
 			// entries are skipped but keep their array index as the ID.
 			button_prefab.transform.SetParent(char_container.transform);
@@ -222,7 +222,7 @@ public class MenuNavigation : MonoBehaviour {
 			WallSpawn.BlockDefine blockDefine = wallspawn.blocks[index];
 
 			// create a button
-			GameObject block_button_prefab = (GameObject)Instantiate(BlockButtonPref);
+			GameObject block_button_prefab = Instantiate(BlockButtonPref);
 			block_button_prefab.transform.SetParent(blocks_container.transform);
 			BlockButton block_script_component = block_button_prefab.GetComponent<BlockButton>();
 			
@@ -269,7 +269,7 @@ public class MenuNavigation : MonoBehaviour {
 			
 			
 			// create a button
-			GameObject pickup_button_prefab = (GameObject)Instantiate(PickupButtonPref);
+			GameObject pickup_button_prefab = Instantiate(PickupButtonPref);
 			// Pickups with a maximum level of 1 or less have nothing to upgrade, so they get no
 			// button.
 			pickup_button_prefab.transform.SetParent(pickup_container.transform);
