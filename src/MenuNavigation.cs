@@ -177,11 +177,11 @@ public class MenuNavigation : MonoBehaviour {
 
 
 			// create a button
-			GameObject button_prefab = Instantiate(CharacterButtonPref);
+			GameObject character_button = Instantiate(CharacterButtonPref);
 			// Buttons are parented in a loop, so their order follows AllCharacters. Locked-out
 			// entries are skipped but keep their array index as the ID.
-			button_prefab.transform.SetParent(char_container.transform);
-			CharacterButton script_component = button_prefab.GetComponent<CharacterButton>();
+			character_button.transform.SetParent(char_container.transform);
+			CharacterButton script_component = character_button.GetComponent<CharacterButton>();
 			
 			//set infos
 			script_component.SetManager(characters);
@@ -203,7 +203,7 @@ public class MenuNavigation : MonoBehaviour {
 			}
 			
 			// fix scale
-			button_prefab.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+			character_button.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 		}
 
 
@@ -222,9 +222,9 @@ public class MenuNavigation : MonoBehaviour {
 			WallSpawn.BlockDefine blockDefine = wallspawn.blocks[index];
 
 			// create a button
-			GameObject block_button_prefab = Instantiate(BlockButtonPref);
-			block_button_prefab.transform.SetParent(blocks_container.transform);
-			BlockButton block_script_component = block_button_prefab.GetComponent<BlockButton>();
+			GameObject block_button = Instantiate(BlockButtonPref);
+			block_button.transform.SetParent(blocks_container.transform);
+			BlockButton block_script_component = block_button.GetComponent<BlockButton>();
 			
 			//set infos
 			block_script_component.SetManager(wallspawn);
@@ -245,7 +245,7 @@ public class MenuNavigation : MonoBehaviour {
 			}
 			
 			// fix scale
-			block_button_prefab.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+			block_button.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 		}
 
 
@@ -269,11 +269,11 @@ public class MenuNavigation : MonoBehaviour {
 			
 			
 			// create a button
-			GameObject pickup_button_prefab = Instantiate(PickupButtonPref);
+			GameObject pickup_button = Instantiate(PickupButtonPref);
 			// Pickups with a maximum level of 1 or less have nothing to upgrade, so they get no
 			// button.
-			pickup_button_prefab.transform.SetParent(pickup_container.transform);
-			PickupButton pickup_button_script_component = pickup_button_prefab.GetComponent<PickupButton>();
+			pickup_button.transform.SetParent(pickup_container.transform);
+			PickupButton pickup_button_script_component = pickup_button.GetComponent<PickupButton>();
 			
 			//set infos
 			pickup_button_script_component.SetManager(pickups);
@@ -281,7 +281,7 @@ public class MenuNavigation : MonoBehaviour {
 			pickup_button_script_component.SetDefine(pickupDefine);			
 			
 			// fix scale
-			pickup_button_prefab.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+			pickup_button.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 		}
 
 
