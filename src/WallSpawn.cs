@@ -205,7 +205,7 @@ public class WallSpawn : MonoBehaviour {
                 else
                 {
                     //Spawn blocks smarter
-                    var lowest = isLowestPoint();
+                    var lowest = GetLaggingColumn();
                     if (lowest >= 0)
                     {
                         // Together with the next line this moves x to spawnpoint + lowest + 0.5,
@@ -262,7 +262,7 @@ public class WallSpawn : MonoBehaviour {
 
         return Mathf.RoundToInt(index);
     }
-    public int isLowestPoint()
+    public int GetLaggingColumn()
     {
         var maximum = 0;
 
